@@ -1,0 +1,8 @@
+namespace Com.Google.Android.Gms.Common.Api {
+/// <summary>
+/// Callback that receives a finished result; R must implement Result.
+/// </summary>
+public interface ResultCallback<R> where R : Result {
+	void onResult(R arg_Result_1);
+	}
+}

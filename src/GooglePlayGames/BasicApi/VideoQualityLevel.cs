@@ -1,0 +1,17 @@
+using UnityEngine;
+
+
+namespace GooglePlayGames.BasicApi
+{
+	public enum VideoQualityLevel
+	{
+		/// <summary>
+		/// Unknown is -1, so default(VideoQualityLevel) is SD.
+		/// </summary>
+		Unknown = -1,
+		SD = 0,
+		HD = 1,
+		XHD = 2,
+		FullHD = 3
+	}
+}
