@@ -156,7 +156,7 @@ public class Controller : MonoBehaviour {
 
 	public void ldrbrd_on_click(){
 		GooglePlayGames.PlayGamesPlatform.Instance.ShowLeaderboardUI(
-            "YOUR_LEADERBOARD_ID");
+            GPGSIds.leaderboard_highscore);
 	}
 
 	public void ShowAd(){
@@ -195,7 +195,7 @@ public class Controller : MonoBehaviour {
 		if(score>highscore){
 			highscore=score;
 			PlayerPrefs.SetInt("highscore", score);
-			Social.ReportScore(highscore, "YOUR_LEADERBOARD_ID", (bool success) => {
+			Social.ReportScore(highscore, GPGSIds.leaderboard_highscore, (bool success) => {
       });
 		}
 	}
@@ -383,7 +383,7 @@ public class Controller : MonoBehaviour {
 		if(score>PlayerPrefs.GetInt("highscore")){
 			highscore = score;
 			PlayerPrefs.SetInt("highscore", highscore);
-			Social.ReportScore(highscore, "YOUR_LEADERBOARD_ID", (bool success) => {
+			Social.ReportScore(highscore, GPGSIds.leaderboard_highscore, (bool success) => {
       });
 		}else{
 			highscore = PlayerPrefs.GetInt("highscore");
