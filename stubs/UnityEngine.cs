@@ -161,12 +161,12 @@ namespace UnityEngine
 			set => localPosition = value;
 		}
 
-		public Rect rect => new Rect { width = sizeDelta.x, height = sizeDelta.y };
+		public Rect rect => new Rect { width = sizeDelta.x };
 	}
 
 	public struct Rect
 	{
-		public float width, height;
+		public float width;
 	}
 
 	public class MonoBehaviour : Component
