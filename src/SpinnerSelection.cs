@@ -179,7 +179,8 @@ public class SpinnerSelection : MonoBehaviour
 
 	/// <summary>
 	/// Top stop, active only while dragging down with back below 0. Once row 1 is at 345 or lower,
-	/// rows from 1 on snap to even spacing from there and the drag is dropped.
+	/// the rows snap to even spacing from there, row 0 back to 585 as at the start, and the drag is
+	/// dropped.
 	/// </summary>
 	bool reached_top(float amount)
 	{
@@ -191,7 +192,7 @@ public class SpinnerSelection : MonoBehaviour
 		float current_top_pos = spinner_cell_rows[1].GetComponent<RectTransform>().anchoredPosition3D.y;
 		if (current_top_pos <= 345 * SizeController.scale)
 		{
-			for (int a = 1; a < spinner_cell_rows.Count; a++)
+			for (int a = 0; a < spinner_cell_rows.Count; a++)
 			{
 				float pos = 345 * SizeController.scale - ((a - 1)*distance);
 				spinner_cell_rows[a].GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0, pos, 0);
@@ -215,13 +216,14 @@ public class SpinnerSelection : MonoBehaviour
 		int third_index = Mathf.RoundToInt(spinner_images.Count/2f + 0.1f);
 		int third_row = third_index % (spinner_cell_rows.Count);
 		float current_mid_pos = spinner_cell_rows[third_row].GetComponent<RectTransform>().anchoredPosition3D.y;
-		// Once that row is at -530 or higher, the drag is dropped.
+		// Once that row is at -530 or higher, it and the rows above it snap to even spacing up from
+		// there and the drag is dropped.
 		if (current_mid_pos >= -530 * SizeController.scale)
 		{
 			int row = third_row;
 			int left = 0;
 			float poss = -530 * SizeController.scale;
-			for (; left > 0 && row != third_row; left++)
+			for (; left == 0 || spinner_cell_rows[row].GetComponent<RectTransform>().anchoredPosition3D.y > current_mid_pos; left++)
 			{
 				spinner_cell_rows[row].GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0, poss, 0);
 				poss += distance;
@@ -363,10 +365,12 @@ public class SpinnerSelection : MonoBehaviour
 			}
 			else
 			{
-				// Beyond the last skin the cell hides, and the indices still advance by two.
+				// Beyond the last skin the cell and the one after it hide, and the indices still
+				// advance by two.
 				if (current_front + a >= spinner_images.Count)
 				{
 					cur_cell.SetActive(false);
+					row.transform.GetChild(1).gameObject.SetActive(false);
 					current_front += 2;
 					current_back += 2;
 					return;

@@ -70,6 +70,9 @@ public class ShopTests : Session
 		}
 		Assert.Equal(stars, seen.Distinct());
 		float[] at_bottom = rows.Select(r => r.localPosition.y).ToArray();
+		// The rows reused below the last star show no cell.
+		float last_row = Cell("sp_ss_4").parent.localPosition.y;
+		Assert.All(rows.Where(r => r.localPosition.y < last_row), r => Assert.Equal(0, ActiveChildren(r.gameObject)));
 		Do("drag 540 300 0 40 20");
 		Assert.Equal(at_bottom, rows.Select(r => r.localPosition.y));
 		for (int i = 0; i < 14; i++)
