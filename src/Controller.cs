@@ -71,11 +71,13 @@ public class Controller : MonoBehaviour {
 
 		//set up
 		spinner.GetComponent<SpinnerController>().max_spin = 100f;
-		// On first launch, unlock and select the starter star and grant 100 coins, unless a coin
-		// balance is already saved.
+		// On first launch, unlock the starter star; select it unless a star is already selected, and
+		// grant 100 coins unless a coin balance is already saved.
 		if(PlayerPrefs.GetInt("firsttime")==0){
 			PlayerPrefs.SetInt("sp_0_1", 1);
-			PlayerPrefs.SetString("currentspinner", "sp_0_1");
+			if(PlayerPrefs.GetString("currentspinner")==""){
+				PlayerPrefs.SetString("currentspinner", "sp_0_1");
+			}
 			if(PlayerPrefs.GetInt("coins")==0){
 				PlayerPrefs.SetInt("coins", 100);
 			}
