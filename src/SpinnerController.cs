@@ -140,8 +140,8 @@ public class SpinnerController : MonoBehaviour
 			return;
 		}
 		// Moves the spin 0.2 toward zero per call and writes the clamped value back; 3 becomes
-		// 2.8.
-		cur_spin = get_spin() - (get_spin() / (5 * Mathf.Abs(get_spin())) );
+		// 2.8, and a spin under 0.2 becomes 0.
+		cur_spin = (Mathf.Abs(get_spin()) < 0.2f)? 0 : get_spin() - (get_spin() / (5 * Mathf.Abs(get_spin())) );
 	}
 
 	public void spin_spinner(float spin_change)
@@ -170,7 +170,7 @@ public class SpinnerController : MonoBehaviour
 
 		transform.eulerAngles = euler_angle;
 
-		int sgn = (int) (cur_spin / Mathf.Abs(cur_spin));
+		int sgn = (cur_spin == 0)? 0 : (int) (cur_spin / Mathf.Abs(cur_spin));
 		sgn = (sgn == 0)? 1 : sgn;
 
 		transform.Rotate(0, 0, sgn*25);
