@@ -10,8 +10,8 @@ public class SizeController : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// Uses a 1280-pixel-tall design; a 1920-pixel screen gives a scale of 1.5.
-		scale = (float)Screen.height/1280f;
-		bckgrnd_scale = (float)Screen.width/800f;
+		scale = Screen.height/1280f;
+		bckgrnd_scale = Screen.width/800f;
 		calculate_scale(mainCanvas.gameObject, false);
 		calculate_scale(backCanvas.gameObject, false);
 	}
@@ -25,17 +25,17 @@ public class SizeController : MonoBehaviour {
 			GameObject child = current.transform.GetChild(i).gameObject;
 			if(child.tag == "text"){
 				// The int cast truncates: size 25 at a scale of 0.5 becomes 12.
-				child.GetComponent<UnityEngine.UI.Text>().fontSize = (int)((float)child.GetComponent<UnityEngine.UI.Text>().fontSize*scale);
+				child.GetComponent<UnityEngine.UI.Text>().fontSize = (int)(child.GetComponent<UnityEngine.UI.Text>().fontSize*scale);
 			}
 			if(is_child){
-				child.GetComponent<RectTransform>().anchoredPosition3D = (Vector3)child.GetComponent<RectTransform>().anchoredPosition3D*scale;
+				child.GetComponent<RectTransform>().anchoredPosition3D = child.GetComponent<RectTransform>().anchoredPosition3D*scale;
 			}
 			if(child.tag == "background"){
-				child.GetComponent<RectTransform>().sizeDelta = (Vector2)child.GetComponent<RectTransform>().sizeDelta*bckgrnd_scale;
+				child.GetComponent<RectTransform>().sizeDelta = child.GetComponent<RectTransform>().sizeDelta*bckgrnd_scale;
 			}else{
-				child.GetComponent<RectTransform>().sizeDelta = (Vector2)child.GetComponent<RectTransform>().sizeDelta*scale;
+				child.GetComponent<RectTransform>().sizeDelta = child.GetComponent<RectTransform>().sizeDelta*scale;
 			}
-			calculate_scale(child.gameObject, true);
+			calculate_scale(child, true);
 		}
 	}
 
