@@ -84,8 +84,6 @@ public class Controller : MonoBehaviour {
 		}
 
 		//positions
-		float size = SizeController.scale;
-
 		// Anchors are unscaled design positions; update_UI multiplies them by SizeController.scale
 		// when an element is shown.
 		set_anchor(play_button, new Vector3(-200f,120f,0f));
@@ -291,8 +289,7 @@ public class Controller : MonoBehaviour {
 		// Random.Range with ints excludes the upper bound, so this picks bg1 to bg5.
 		int bg_load = Random.Range(1,6);
 		UI_hidden(background, false);
-		Sprite disp_sprite = Resources.Load("bg"+bg_load, typeof(Sprite)) as Sprite;
-    background.GetComponent<Image>().sprite = disp_sprite;
+		background.GetComponent<Image>().sprite = Resources.Load("bg"+bg_load, typeof(Sprite)) as Sprite;
 		stop_background();
 		for(int i = 0; i<3; i++){
 			background.transform.GetChild(i).gameObject.SetActive(true);
@@ -340,8 +337,7 @@ public class Controller : MonoBehaviour {
 				break;
 		}
 		cloud.GetComponent<RectTransform>().sizeDelta = size;
-		Sprite disp_cloud = Resources.Load("cloud"+cloud_num, typeof(Sprite)) as Sprite;
-		cloud.GetComponent<Image>().sprite = disp_cloud;
+		cloud.GetComponent<Image>().sprite = Resources.Load("cloud"+cloud_num, typeof(Sprite)) as Sprite;
 	}
 
 	void move_background(){
@@ -415,8 +411,7 @@ public class Controller : MonoBehaviour {
 	/// </summary>
 	public void flash(GameObject obj){
 		if(PlayerPrefs.GetInt("firsttime")==1){return;}
-		Image obj_image = obj.GetComponent<Image>();
-		Color c = obj_image.color;
+		Color c = obj.GetComponent<Image>().color;
 		c.a+=0.01f;
 		if(c.a>=1){
 			c.a = 0;
@@ -426,8 +421,7 @@ public class Controller : MonoBehaviour {
 
 	public void swipe(GameObject obj){
 		if(PlayerPrefs.GetInt("firsttime")==1){return;}
-		Image obj_image = obj.GetComponent<Image>();
-		Color c = obj_image.color;
+		Color c = obj.GetComponent<Image>().color;
 		c.a+=0.02f;
 		if(c.a>=1){
 			c.a = 0;
@@ -469,8 +463,7 @@ public class Controller : MonoBehaviour {
 		}
 		load_mode(3);
 		// Even values out of 0..9 show an ad, so about half of game overs.
-		int rando = Random.Range(0,10);
-		if(rando%2==0){
+		if(Random.Range(0,10)%2==0){
 			ShowAd();
 		}
 		yield return new WaitForSeconds(2f);
@@ -577,8 +570,7 @@ public class Controller : MonoBehaviour {
 				update_UI(coin_text);
 				update_UI(credits_button);
 				update_UI(ldrbrd_button);
-				Sprite disp_sp = Resources.Load(PlayerPrefs.GetString("currentspinner"), typeof(Sprite)) as Sprite;
-				spinner.GetComponent<SpinnerController>().change_sprite(disp_sp);
+				spinner.GetComponent<SpinnerController>().change_sprite(Resources.Load(PlayerPrefs.GetString("currentspinner"), typeof(Sprite)) as Sprite);
 				update_spinner_title(spinner_button);
 				update_spinner_title(logo);
 				load_background();
