@@ -65,7 +65,7 @@ public class SpinnerSelection : MonoBehaviour
 	{
 		string spn;
 		int default_price = 100;
-		bool Special = false;
+		bool special = false;
 		if (sp < 9)
 		{
 			spn = (sp == 0)? "sp_0_1": "sp_100_" + sp.ToString();
@@ -95,12 +95,10 @@ public class SpinnerSelection : MonoBehaviour
 		{
 			spn = "sp_ss_" + (sp-25).ToString();
 			default_price = 0;
-			Special = true;
+			special = true;
 		}
 		// Resources.Load returns null when no sprite has this name.
-		Sprite gettt = Resources.Load(spn, typeof(Sprite)) as Sprite;
-		SpinnerSelf nw = new SpinnerSelf(spn, gettt, default_price, get_type(sp), Special);
-		return special_setup(nw);
+		return special_setup(new SpinnerSelf(spn, Resources.Load(spn, typeof(Sprite)) as Sprite, default_price, get_type(sp), special));
 	}
 
 	SpinnerSelf special_setup(SpinnerSelf nw)
@@ -204,7 +202,7 @@ public class SpinnerSelection : MonoBehaviour
 
 	/// <summary>
 	/// Bottom stop, active only while dragging up once front has passed the last skin. round(30/2 +
-	/// 0.1) = 15 picks the row that is checked.
+	/// 0.1) = 15 picks the row that holds the last skins.
 	/// </summary>
 	bool reached_bottom(float amount)
 	{
@@ -213,20 +211,20 @@ public class SpinnerSelection : MonoBehaviour
 			return false;
 		}
 
-		int third_index = Mathf.RoundToInt(spinner_images.Count/2f + 0.1f);
-		int third_row = third_index % (spinner_cell_rows.Count);
-		float current_mid_pos = spinner_cell_rows[third_row].GetComponent<RectTransform>().anchoredPosition3D.y;
+		int last_index = Mathf.RoundToInt(spinner_images.Count/2f + 0.1f);
+		int last_row = last_index % (spinner_cell_rows.Count);
+		float last_row_pos = spinner_cell_rows[last_row].GetComponent<RectTransform>().anchoredPosition3D.y;
 		// Once that row is at -530 or higher, it and the rows above it snap to even spacing up from
 		// there and the drag is dropped.
-		if (current_mid_pos >= -530 * SizeController.scale)
+		if (last_row_pos >= -530 * SizeController.scale)
 		{
-			int row = third_row;
+			int row = last_row;
 			int left = 0;
-			float poss = -530 * SizeController.scale;
-			for (; left == 0 || spinner_cell_rows[row].GetComponent<RectTransform>().anchoredPosition3D.y > current_mid_pos; left++)
+			float pos = -530 * SizeController.scale;
+			for (; left == 0 || spinner_cell_rows[row].GetComponent<RectTransform>().anchoredPosition3D.y > last_row_pos; left++)
 			{
-				spinner_cell_rows[row].GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0, poss, 0);
-				poss += distance;
+				spinner_cell_rows[row].GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0, pos, 0);
+				pos += distance;
 				row -= 1;
 				if (row < 0)
 				{
